@@ -8,7 +8,7 @@
  * only after that save succeeds.
  */
 using Draroza.TelrozoCalc.DomainModel;
-using Draroza.TelrozoCalc.DomainModel.Products.Paper;
+using static Draroza.TelrozoCalc.DomainModel.Products.Paper;
 using Draroza.LorveDor.Core.Importer;
 using Draroza.LorveDor.Core.Model;
 using Draroza.LorveDor.Telrozo3DataAccess.PersistanceModel;
