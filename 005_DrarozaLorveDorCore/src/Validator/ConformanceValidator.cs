@@ -276,9 +276,9 @@ namespace Draroza.LorveDor.Core.Validator
 
         private static void Rule5211Width(List<ValidationResult> errors, ArticlesPrices articles)
         {
-            // The accepted range is strictly above 0 and strictly below 10000. For example, 9999.5
-            // passes and 10000 is reported.
-            var articlesWithInvalidWidth = articles.ArticlePrice.Where(a => !a.WidthSpecified || a.Width <= 0M || a.Width >= 10000);
+            // The accepted range is 1 to 10000, both ends included. For example, 10000 passes and
+            // 0.5 is reported.
+            var articlesWithInvalidWidth = articles.ArticlePrice.Where(a => !a.WidthSpecified || a.Width < 1M || a.Width > 10000);
             WriteError(errors, articlesWithInvalidWidth, "5.2.11: Width must exist for all articles and be a value between 1-10000 (inclusive).");
         }
 
@@ -489,7 +489,7 @@ namespace Draroza.LorveDor.Core.Validator
 
             if (!IsCorporateIdentityNumber(articles.ClientId))
             {
-                errors.Add(ValidationResult.CreateConformValidation("5.2.3: ClientId should be a corporate identity number.", XmlSeverityType.Warning));
+                errors.Add(ValidationResult.CreateConformValidation("5.2.4: ClientId should be a corporate identity number.", XmlSeverityType.Warning));
             }
         }
 
@@ -512,7 +512,7 @@ namespace Draroza.LorveDor.Core.Validator
 
         private static void Rule527ArticleDisplayName(List<ValidationResult> errors, ArticlesPrices articles)
         {
-            if (articles.ArticlePrice.Any(a => a.ArticleNumber.Length < 1 || a.ArticleNumber.Length > 35))
+            if (articles.ArticlePrice.Any(a => a.ArticleDisplayname.Length < 1 || a.ArticleDisplayname.Length > 35))
             {
                 errors.Add(ValidationResult.CreateConformValidation("5.2.7: ArticleDisplayname must be between 1 and 35 characters for all articles.", XmlSeverityType.Error));
             }

@@ -61,8 +61,8 @@ namespace Draroza.LorveDor.Telrozo3DataAccess
             }
 
             // One progress object is reused and reported again and again, so a receiver sees the
-            // same instance change. ArticleIndexProcessing starts at 1 and advances only for
-            // processed articles, so each skipped row leaves it one lower at the end.
+            // same instance change. ArticleIndexProcessing starts at 1, is reported with each
+            // processed article and advances after that report, so skipped rows are not counted.
             var progressData = new PricelistImportProgress();
             progressData.ArticleCount = articles.ArticlePrice.Length;
             progressData.ArticleIndexProcessing = 1;
@@ -355,13 +355,13 @@ namespace Draroza.LorveDor.Telrozo3DataAccess
                         cancellationToken.ThrowIfCancellationRequested();
                     }
 
-                    progressData.ArticleIndexProcessing++;
                     // The name and number shown are those of the article just processed, after
                     // normalising and truncation.
                     progressData.ArticleName = benämning.cBenämning;
                     progressData.ArticleNo = papper.cArtikelnr;
                     progressData.Message = string.Format("Läser in artikel {0} av {1}....", progressData.ArticleIndexProcessing, progressData.ArticleCount);
                     progress.Report(progressData);
+                    progressData.ArticleIndexProcessing++;
                 }
 
                 totalAticleCount -= (created + updated);
