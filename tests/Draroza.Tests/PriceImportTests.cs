@@ -30,7 +30,7 @@ namespace Draroza.Tests
             "SalesUnit", "KG", "PackagingUnit", "PKT", "Unit", "PKT", "TransportPackagingUnit", null, "SalesUnitsPerTransportUnit", null,
             "Thickness", null, "Grade", null, "Symmetric", "false", "Breakable", "true", "SalesMultiple", "1");
 
-        public void Report(PricelistImportProgress value)
+        void IProgress<PricelistImportProgress>.Report(PricelistImportProgress value)
         {
             reports.Add($"{value.Message}|{value.ArticleNo}|{value.ArticleName}");
             if (cancelOnFirstArticle && value.ArticleNo != null)

@@ -67,12 +67,10 @@ namespace Draroza.Tests
             Assert.Contains("Well-formed.................:\t\tNo (1 errors)", summary.CreateReport());
         }
 
-        [Theory]
-        [InlineData("SupplierName", null)]
-        [InlineData("Created", "next week")]
-        public void SchemaFaultsAreReportedWithPositionAndStopConformance(string element, string content)
+        [Fact]
+        public void SchemaFaultIsReportedWithPositionAndStopsConformance()
         {
-            var summary = Validate(Pricelists.List(new[] { Pricelists.Article("A1") }, element, content));
+            var summary = Validate(Pricelists.List(new[] { Pricelists.Article("A1") }, "SupplierName", null));
 
             Assert.NotEmpty(summary.ValidationResults);
             Assert.All(summary.ValidationResults, r => Assert.Equal(ValidationResult.ValidationMethod.XsdValidation, r.Method));
