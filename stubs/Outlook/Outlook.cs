@@ -60,6 +60,9 @@ namespace Microsoft.Office.Interop.Outlook
 
         private bool IsHtml => BodyFormat == OlBodyFormat.olFormatHTML;
 
+        /// <summary>The body that BodyFormat selects.</summary>
+        private string Text => IsHtml ? HTMLBody : Body;
+
         public void Send()
         {
             var outbox = Path.GetFullPath(Environment.GetEnvironmentVariable("OUTLOOK_OUTBOX") ?? "outbox");
@@ -71,7 +74,7 @@ namespace Microsoft.Office.Interop.Outlook
                 message.To.Add(To);
                 message.Subject = Subject;
                 message.SubjectEncoding = Encoding.UTF8;
-                message.Body = IsHtml ? HTMLBody : Body;
+                message.Body = Text;
                 message.BodyEncoding = Encoding.UTF8;
                 message.IsBodyHtml = IsHtml;
                 Attachments.Files.ForEach(file => message.Attachments.Add(new Attachment(file)));
@@ -86,7 +89,7 @@ namespace Microsoft.Office.Interop.Outlook
             Console.WriteLine("Format: " + (IsHtml ? "HTML" : "Plain"));
             Attachments.Files.ForEach(file => Console.WriteLine("Attachment: " + Path.GetFileName(file)));
             Console.WriteLine();
-            Console.WriteLine(IsHtml ? HTMLBody : Body);
+            Console.WriteLine(Text);
         }
     }
 }

@@ -42,7 +42,7 @@ namespace Draroza.Tests
                    With(header, headerChanges) + string.Join("\n", articles) + "\n</ArticlesPrices>\n";
         }
 
-        public static string With(string xml, params string[] changes)
+        private static string With(string xml, params string[] changes)
         {
             for (var i = 0; i < changes.Length; i += 2)
             {
