@@ -68,6 +68,19 @@ namespace Draroza.Tests
         }
 
         [Fact]
+        public void CutOffListIsOnlyAWellFormedErrorWithPosition()
+        {
+            var pricelist = Pricelists.List(new[] { Pricelists.Article("A1") });
+            var summary = Validate(pricelist.Substring(0, pricelist.IndexOf("</ArticleNumber>") + 5));
+
+            var result = Assert.Single(summary.ValidationResults);
+            Assert.Equal(ValidationResult.ValidationMethod.WellFormed, result.Method);
+            Assert.Equal(Error, result.Severity);
+            Assert.Equal(8, result.LineNumber);
+            Assert.True(result.LinePosition > 0);
+        }
+
+        [Fact]
         public void SchemaFaultIsReportedWithPositionAndStopsConformance()
         {
             var summary = Validate(Pricelists.List(new[] { Pricelists.Article("A1") }, "SupplierName", null));

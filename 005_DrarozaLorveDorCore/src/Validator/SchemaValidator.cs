@@ -2,6 +2,7 @@
  * Validates price list text in three passes: well-formedness, an XML declaration with encoding,
  * then the XSD embedded in this assembly. Schema problems are not thrown. A validation callback
  * collects them into a list on the instance. The three result lists are joined in that order.
+ * Text that is not well-formed gets only the first pass, whose result carries the parse error.
  */
 using System.Collections.Generic;
 using System.IO;
@@ -28,8 +29,12 @@ namespace Draroza.LorveDor.Core.Validator
             var result = new List<ValidationResult>();
 
             result.AddRange(XmlValidator.Wellformed(xml));
-            result.AddRange(XmlValidator.HasDeclarationWithEncoding(xml));
-            result.AddRange(ValidateAgainstSchema(xml));
+            // The next two passes parse the text, so they run only on text that is well-formed.
+            if (result.Count == 0)
+            {
+                result.AddRange(XmlValidator.HasDeclarationWithEncoding(xml));
+                result.AddRange(ValidateAgainstSchema(xml));
+            }
 
             return result;
         }

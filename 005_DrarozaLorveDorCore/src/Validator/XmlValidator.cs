@@ -18,7 +18,8 @@ namespace Draroza.LorveDor.Core.Validator
         {
             var errors = new List<ValidationResult>();
             // XDocument parses the whole text, so the input must be well-formed; malformed input
-            // raises an XmlException here instead of producing a result.
+            // raises an XmlException here, so SchemaValidator calls this only after Wellformed found
+            // nothing.
             var document = XDocument.Parse(xml);
 
             // A missing declaration and a declaration without an encoding attribute yield the same
