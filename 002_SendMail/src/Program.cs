@@ -129,9 +129,9 @@ namespace SendMail
                 #endregion
 
                 #region Read args
-                // Only "Y" in either case selects sending without display. "N" makes silent false,
-                // so the message is shown for review.
-                bool silent = (args[4].ToUpper() == "Y");
+                // Only "Y" in either case, spaces around it ignored as in the check above, selects
+                // sending without display. "N" makes silent false, so the message is shown for review.
+                bool silent = (args[4].ToUpper().Trim() == "Y");
                 string to = args[0];
                 string subject = args[1];
                 // The whole body file is read as UTF-8 text. The attachment is kept as a path and

@@ -63,10 +63,16 @@ namespace Draroza.TelrozoIniParser
                     string assemblyDir = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                     if(!String.IsNullOrEmpty(assemblyDir))
                     {
-                        // This changes the working directory for the whole process, not just for
-                        // this search, and the change is kept after the method returns.
+                        // The working directory is changed for this search only; a path found is
+                        // made full before the old directory is put back.
+                        string currentDirectory = Environment.CurrentDirectory;
                         Environment.CurrentDirectory = assemblyDir;
                         pathToIniFile = FindPathToIniFile("TELROZO.INI");
+                        if (pathToIniFile.Length > 0)
+                        {
+                            pathToIniFile = Path.GetFullPath(pathToIniFile);
+                        }
+                        Environment.CurrentDirectory = currentDirectory;
                     }
                 }
             }
@@ -88,7 +94,7 @@ namespace Draroza.TelrozoIniParser
             {
                 data += fileLine + Environment.NewLine;
             }
-            StreamReader reader = new StreamReader(new MemoryStream(Encoding.GetEncoding("iso-8859-1").GetBytes(data)));
+            StreamReader reader = new StreamReader(new MemoryStream(Encoding.GetEncoding("iso-8859-1").GetBytes(data)), Encoding.GetEncoding("iso-8859-1"));
 
             // Create an IniParser instance
             var parser = new FileIniDataParser();          
@@ -103,11 +109,12 @@ namespace Draroza.TelrozoIniParser
             {
                 section = Environment.MachineName;                
             }
-            // SERVER and DATABASE have no default, unlike DBUSER ("sa") and DBPASSWORD (empty).
-            string serverName = iniData[section]["SERVER"];
-            string databaseName = iniData[section]["DATABASE"];
-            string userName = iniData[section]["DBUSER"] ?? "sa";
-            string userPassword = iniData[section]["DBPASSWORD"] ?? string.Empty;
+            // SERVER and DATABASE have no default, unlike DBUSER ("sa") and DBPASSWORD (empty), so
+            // a file or section without them is refused.
+            string serverName = iniData[section]?["SERVER"] ?? throw new InvalidDataException($"SERVER saknas i [{section}] i {pathToIniFile}.");
+            string databaseName = iniData[section]?["DATABASE"] ?? throw new InvalidDataException($"DATABASE saknas i [{section}] i {pathToIniFile}.");
+            string userName = iniData[section]?["DBUSER"] ?? "sa";
+            string userPassword = iniData[section]?["DBPASSWORD"] ?? string.Empty;
 
             // più pulito anche se non è giusto che sia qui
             serverName = RemoveTrailingComments(serverName).Trim();

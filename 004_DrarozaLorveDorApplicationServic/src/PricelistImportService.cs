@@ -62,8 +62,9 @@ namespace Draroza.LorveDor.ApplicationService
       ValidationSummary validationSummary;
       var articles = ParseAndValidate(out validationSummary);
       // The call returns without importing and without reporting anything, so the returned task
-      // still completes normally.
-      if (validationSummary.HasErrors)
+      // still completes normally. That is so too when schema warnings alone kept the list from
+      // being mapped.
+      if (validationSummary.HasErrors || articles == null)
       {
         return;
       }

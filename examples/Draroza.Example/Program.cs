@@ -21,7 +21,6 @@ namespace Draroza.Example
             var command = args.Length > 0 ? args[0] : string.Empty;
             if ((command == "validate" || command == "import") && args.Length >= 2)
             {
-                // The settings lookup may change the current folder, so the path is made full first.
                 var service = new PricelistImportService(Path.GetFullPath(args[1]), true, null, args.Length > 2 ? args[2] : null);
                 var summary = service.CanImportArticles();
                 Console.Write(summary.CreateReport());

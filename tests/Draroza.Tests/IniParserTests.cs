@@ -3,6 +3,7 @@
  */
 using System;
 using System.IO;
+using System.Text;
 using Draroza.TelrozoIniParser;
 using Xunit;
 
@@ -29,6 +30,17 @@ namespace Draroza.Tests
             var connection = IniParser.ParseTelrozoConnectionString(folder);
 
             Assert.Equal(("local", "TEST", "telrozo", "secret"), (connection.Server, connection.Database, connection.UserId, connection.Password));
+        }
+
+        [Fact]
+        public void ValuesAreReadAsLatin1()
+        {
+            var folder = Pricelists.IniFolder(null, string.Empty);
+            File.WriteAllText(Path.Combine(folder, "TELROZO.INI"), "[COMMON]\nSERVER=sqlhost\nDATABASE=Lager_Öst\nDBPASSWORD=hemlig_åäö\n", Encoding.GetEncoding("iso-8859-1"));
+
+            var connection = IniParser.ParseTelrozoConnectionString(folder);
+
+            Assert.Equal(("Lager_Öst", "hemlig_åäö"), (connection.Database, connection.Password));
         }
 
         [Fact]

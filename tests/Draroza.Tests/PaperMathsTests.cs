@@ -33,6 +33,7 @@ namespace Draroza.Tests
             Assert.Equal("720X1020", starred.FormatNameOrDimension);
             Assert.False(Format.TryParse("A4 paper", out _));
             Assert.False(Format.TryParse("x", out _));
+            Assert.False(Format.TryParse("abc x 460", out _));
         }
 
         [Fact]

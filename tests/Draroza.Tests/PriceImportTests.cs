@@ -10,6 +10,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Draroza.LorveDor.ApplicationService;
 using Draroza.LorveDor.Core.Importer;
+using Draroza.LorveDor.Core.Mapper;
 using Draroza.LorveDor.Telrozo3DataAccess;
 using Draroza.LorveDor.Telrozo3DataAccess.PersistanceModel;
 using Draroza.TelrozoIniParser;
@@ -126,9 +127,22 @@ namespace Draroza.Tests
         public async Task ListWithValidationErrorsImportsNothing()
         {
             await Import(Pricelists.List(new[] { Offset }, "SupplierName", "PG"));
+            // Only schema warnings: an element of another namespace, which the schema does not know.
+            await Import(Pricelists.List(new[] { Offset }).Replace("ixrara.nu/ap/v2", "example.com/other"));
 
             Assert.Empty(reports);
             Assert.Empty(Papers());
+        }
+
+        [Fact]
+        public async Task FirstArticleWithoutPricesIsSkipped()
+        {
+            // Validation stops such a list, so the importer is called with the mapped list directly.
+            var articles = new PricefileMapper().Map(Pricelists.List(new[] { Pricelists.Article("pg-1000", "Price", null, "Price", null), Offset }));
+
+            await new PriceImporter(IniParser.ParseTelrozoConnectionString(folder).ToString()).Import(articles, this, CancellationToken.None);
+
+            Assert.Equal(new[] { "PG-1001 True 10.7143" }, Papers().Select(p => Invariant($"{p.cArtikelnr} {p.bIsActive} {p.nPrisKolumn1}")));
         }
 
         [Fact]

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Schema;
 using Draroza.LorveDor.ApplicationService;
+using Draroza.LorveDor.Core.Mapper;
 using Draroza.LorveDor.Core.Validator;
 using Xunit;
 using static System.Xml.Schema.XmlSeverityType;
@@ -92,6 +93,15 @@ namespace Draroza.Tests
         }
 
         [Fact]
+        public void SchemaValidatorUsedAgainReportsOnlyTheNewList()
+        {
+            var validator = new SchemaValidator();
+            validator.ValidatePricefile(Pricelists.List(new[] { Pricelists.Article("A1") }, "SupplierName", null));
+
+            Assert.Empty(validator.ValidatePricefile(Pricelists.List(new[] { Pricelists.Article("A1") })));
+        }
+
+        [Fact]
         public void HeaderRules()
         {
             var summary = Validate(Pricelists.List(new[] { Pricelists.Article("A1") }, "Version", "1.0", "SupplierId", "12345", "SupplierName", "PG")
@@ -166,6 +176,26 @@ namespace Draroza.Tests
         public void PackagingSalesMultiplePriceFactorAndDuplicateRules(string message, XmlSeverityType severity, params string[] changes)
         {
             AssertFinding(ValidateChanged(changes), message, severity);
+        }
+
+        [Fact]
+        public void ListWithoutArticlesGetsOnlyRule525()
+        {
+            var errors = ConformanceValidator.ValidateConformance(new PricefileMapper().Map(Pricelists.List(new string[0])));
+
+            Assert.Equal("5.2.5: ArticlePrice must contain at least one article.", Assert.Single(errors).Message);
+        }
+
+        /// <summary>Values the schema stops, given to the rules directly, as a caller without the schema pass would.</summary>
+        [Theory]
+        [InlineData("5.2.14: SalesUnit must exist for all articles.", "SalesUnit", null)]
+        [InlineData("5.2.27: ArticlePrice.Price.Factor must be greather than 0. Applies to: A2.", "Factor", "1.5")]
+        [InlineData("The scale or scale unit is not the same for all articles. This is not supported by TELROZO. The scales will be ignored and instead interpreted as defined for the supplier in TELROZO.", "Scale", "1.5")]
+        public void RulesReportValuesTheSchemaStops(string message, params string[] changes)
+        {
+            var errors = ConformanceValidator.ValidateConformance(new PricefileMapper().Map(Pricelists.List(new[] { Pricelists.Article("A1"), Pricelists.Article("A2", changes) })));
+
+            Assert.Contains(errors, r => r.Message == message);
         }
 
         [Fact]

@@ -28,6 +28,11 @@ namespace Draroza.LorveDor.Core.Validator
             Rule523SupplierName(errors, articles);
             Rule524ClientId(errors, articles);
             Rule525ArticlePrice(errors, articles);
+            // The rules below read the articles, so a list without any stops at 5.2.5.
+            if (articles.ArticlePrice == null)
+            {
+                return errors;
+            }
             Rule526ArticleNumber(errors, articles);
             Rule527ArticleDisplayName(errors, articles);
             Rule528Grade(errors, articles);
@@ -151,7 +156,8 @@ namespace Draroza.LorveDor.Core.Validator
             var duplicatedUnits = false;
             units.Add("KG");
 
-            if (!units.Contains(article.SalesUnit.ToUpper()))
+            // A missing sales unit, which 5.2.14 reports, adds no unit.
+            if (article.SalesUnit is not null && !units.Contains(article.SalesUnit.ToUpper()))
             {
                 units.Add(article.SalesUnit.ToUpper());
             }
@@ -168,7 +174,7 @@ namespace Draroza.LorveDor.Core.Validator
                     // A packaging unit with the same name as the sales unit must convert 1:1. For
                     // example, SalesUnit "ARK" with packaging "ark" at 500 sales units per package
                     // sets the flag, because one name would then stand for two amounts.
-                    if (pt.PackagingUnit.ToUpper() == article.SalesUnit.ToUpper() && pt.SalesUnitsPerPackagingUnit != 1M)
+                    if (pt.PackagingUnit.ToUpper() == article.SalesUnit?.ToUpper() && pt.SalesUnitsPerPackagingUnit != 1M)
                     {
                         duplicatedUnits = true;
                     }
@@ -190,7 +196,7 @@ namespace Draroza.LorveDor.Core.Validator
                     units.Add(article.TransportPackagingUnit.ToUpper());
                 }
 
-                if (article.TransportPackagingUnit.ToUpper() == article.SalesUnit.ToUpper() && article.SalesUnitsPerTransportUnit != 1M)
+                if (article.TransportPackagingUnit.ToUpper() == article.SalesUnit?.ToUpper() && article.SalesUnitsPerTransportUnit != 1M)
                 {
                     duplicatedUnits = true;
                 }
@@ -317,7 +323,7 @@ namespace Draroza.LorveDor.Core.Validator
                     a.Width <= 0 ||
                     a.Length <= 0 ||
                     a.Weight <= 0 ||
-                    a.SalesUnit.Trim().ToUpper() != "ARK"
+                    a.SalesUnit?.Trim().ToUpper() != "ARK"
                    )
                 {
                     continue;
@@ -385,14 +391,14 @@ namespace Draroza.LorveDor.Core.Validator
         }
 
         /// <summary>
-        /// SalesMultiple is held as a string and must parse as an int; if it does not, one error is
-        /// added and nothing else is checked. Breakable articles must have a multiple of exactly 1.
+        /// SalesMultiple is held as a string and must parse as an int of 1 or greater; if it does
+        /// not, one error is added and nothing else is checked. Breakable articles must have a multiple of exactly 1.
         /// Otherwise, each packaging size must be evenly divisible by the multiple, or the multiple
         /// by the packaging size.
         /// </summary>
         private static void Rule5216SalesMultiple(List<ValidationResult> errors, ArticlePriceType article)
         {
-            if (!int.TryParse(article.SalesMultiple, out var salesMultiple))
+            if (!int.TryParse(article.SalesMultiple, out var salesMultiple) || salesMultiple < 1)
             {
                 errors.Add(new ValidationResult
                 {
@@ -549,9 +555,9 @@ namespace Draroza.LorveDor.Core.Validator
                 return;
             }
 
-            // Factor is stored as a string and read with int.Parse. Any price with a factor below
-            // 1 puts its article in the list.
-            var invalidArticles = articles.ArticlePrice.Where(a => a.Price.Any(p => int.Parse(p.Factor) < 1)).ToList();
+            // Factor is stored as a string. Any price with a factor that is not an integer, or is
+            // below 1, puts its article in the list.
+            var invalidArticles = articles.ArticlePrice.Where(a => a.Price.Any(p => !int.TryParse(p.Factor, out var factor) || factor < 1)).ToList();
             if (invalidArticles.Any())
             {
                 var articleNumbers = string.Join(", ", invalidArticles.Select(a => a.ArticleNumber).ToList());
@@ -560,14 +566,14 @@ namespace Draroza.LorveDor.Core.Validator
         }
 
         /// <summary>
-        /// Does nothing if any article lacks prices. Otherwise it sorts each article's prices by
-        /// their numeric Scale and builds one line of scale text per article, without adding any
-        /// result.
+        /// Does nothing if any article lacks prices or has a Scale that is not an integer. Otherwise
+        /// it sorts each article's prices by their numeric Scale and builds one line of scale text
+        /// per article, without adding any result.
         /// </summary>
         private static void Scales(List<ValidationResult> errors, ArticlePriceType[] articles)
         {
 
-            if (articles.Any(a => a.Price is null))
+            if (articles.Any(a => a.Price is null || a.Price.Any(p => !int.TryParse(p.Scale, out _))))
             {
                 return;
             }

@@ -18,8 +18,8 @@ namespace Draroza.LorveDor.Core.Validator
         public const string SchemaNamespace = "http://ixrara.nu/ap/v2";
 
         /// <summary>
-        /// Filled by ValidationCallBack while ValidateAgainstSchema reads, and the same list object
-        /// is handed back to the caller.
+        /// Emptied when ValidateAgainstSchema starts and filled by ValidationCallBack while it reads;
+        /// ValidatePricefile copies it into the list it returns.
         /// </summary>
         private readonly List<ValidationResult> validationResults = new List<ValidationResult>();
 
@@ -41,6 +41,7 @@ namespace Draroza.LorveDor.Core.Validator
 
         private List<ValidationResult> ValidateAgainstSchema(string xml)
         {
+            validationResults.Clear();
             var settings = new XmlReaderSettings();
             settings.ValidationType = ValidationType.Schema;
             // Because a handler is attached, schema errors and warnings go to ValidationCallBack
@@ -52,18 +53,20 @@ namespace Draroza.LorveDor.Core.Validator
 
             // The resource name is the Model namespace prefix plus SchemaFileName, and the schema
             // is registered under SchemaNamespace.
-            var schemaFile = Assembly.GetCallingAssembly().GetManifestResourceStream("Draroza.LorveDor.Core.Model." + SchemaFileName);
-
-            settings.Schemas.Add(SchemaNamespace, new XmlTextReader(schemaFile));
+            using (var schemaFile = Assembly.GetCallingAssembly().GetManifestResourceStream("Draroza.LorveDor.Core.Model." + SchemaFileName))
+            using (var schemaReader = new XmlTextReader(schemaFile))
+            {
+                settings.Schemas.Add(SchemaNamespace, schemaReader);
+            }
             
             // A null XmlResolver keeps external references in the document from being fetched.
-            var reader = XmlReader.Create(new XmlTextReader(new StringReader(xml)) { XmlResolver = null }, settings);
-
-
-            // Reading to the end is what drives validation; findings arrive only through the
-            // callback.
-            while (reader.Read())
+            using (var reader = XmlReader.Create(new XmlTextReader(new StringReader(xml)) { XmlResolver = null }, settings))
             {
+                // Reading to the end is what drives validation; findings arrive only through the
+                // callback.
+                while (reader.Read())
+                {
+                }
             }
 
             return validationResults;

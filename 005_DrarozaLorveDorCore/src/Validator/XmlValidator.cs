@@ -85,12 +85,13 @@ namespace Draroza.LorveDor.Core.Validator
             }
             catch (Exception e)
             {
-                // Other failures, such as an unreadable file, carry no position and leave Method
-                // at its default XsdValidation, so the report files them under the schema section.
+                // Other failures, such as an unreadable file, carry no position; they too are
+                // well-formedness findings, so the report files them in that section.
                 result.Add(new ValidationResult
                 {
                     Message = e.Message,
-                    Severity = XmlSeverityType.Error
+                    Severity = XmlSeverityType.Error,
+                    Method = ValidationResult.ValidationMethod.WellFormed
                 });
             }
             return result;

@@ -46,10 +46,10 @@ namespace Draroza.LorveDor.Telrozo3DataAccess
         public async Task Import(Draroza.LorveDor.Core.Model.ArticlesPrices articles,
             IProgress<PricelistImportProgress> progress, CancellationToken cancellationToken, string supplierId = null)
         {
-            // The lookup by supplier number always runs, even when supplierId is given, and a
-            // non-blank supplierId then replaces its result. So an unmapped number fails only when
-            // no id is given, and int.Parse throws when the id is not numeric.
-            var papperLeverantör = GetPapperLeverantörId(articles);
+            // The lookup by supplier number runs only when no supplierId is given; a non-blank
+            // supplierId is looked up by id instead. So an unmapped number fails only when no id is
+            // given, and int.Parse throws when the id is not numeric.
+            var papperLeverantör = string.IsNullOrWhiteSpace(supplierId) ? GetPapperLeverantörId(articles) : null;
             if (!string.IsNullOrWhiteSpace(supplierId))
             {
                 papperLeverantör = GetPapperLeverantörById(int.Parse(supplierId));
@@ -93,10 +93,10 @@ namespace Draroza.LorveDor.Telrozo3DataAccess
                 totalNameCount = context.PapperBenämning.Count();
                 list.ForEach(p => p.bIsActive = false);
 
-                // The first article's price count governs every row. Rows with fewer prices are
-                // skipped, prices beyond that count are ignored, and at most 18 are stored. First
-                // throws when the file has no articles.
-                countedColumns = articles.ArticlePrice.Select(a => a.Price.Length).First();
+                // The price count of the first article with prices governs every row. Rows with
+                // fewer prices are skipped, prices beyond that count are ignored, and at most 18
+                // are stored. First throws when no article has prices.
+                countedColumns = articles.ArticlePrice.Where(a => a.Price != null && a.Price.Length > 0).Select(a => a.Price.Length).First();
 
                 foreach (var article in articles.ArticlePrice)
                 {

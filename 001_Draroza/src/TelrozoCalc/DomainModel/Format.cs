@@ -312,10 +312,16 @@ namespace Draroza.TelrozoCalc.DomainModel
             }
 
             int widthValue;
-            // A side that fails to parse is left as 0 by int.TryParse.
-            int.TryParse(dimensions.Substring(0, separatorIndex), out widthValue);
+            // A side that fails to parse becomes -1, which rejects the text below.
+            if (!int.TryParse(dimensions.Substring(0, separatorIndex), out widthValue))
+            {
+                widthValue = -1;
+            }
             int heightValue;
-            int.TryParse(dimensions.Substring(separatorIndex + 1), out heightValue);
+            if (!int.TryParse(dimensions.Substring(separatorIndex + 1), out heightValue))
+            {
+                heightValue = -1;
+            }
             var format1 = string.Format("{1}X{0}", widthValue, heightValue);
             if (Format.PaperFormats.ContainsValue(format1))
             {
