@@ -392,9 +392,9 @@ namespace Draroza.LorveDor.Core.Validator
 
         /// <summary>
         /// SalesMultiple is held as a string and must parse as an int of 1 or greater; if it does
-        /// not, one error is added and nothing else is checked. Breakable articles must have a multiple of exactly 1.
-        /// Otherwise, each packaging size must be evenly divisible by the multiple, or the multiple
-        /// by the packaging size.
+        /// not, one error is added and nothing else is checked. Breakable articles must have a
+        /// multiple of exactly 1. Otherwise, each packaging size must be evenly divisible by the
+        /// multiple, or the multiple by the packaging size.
         /// </summary>
         private static void Rule5216SalesMultiple(List<ValidationResult> errors, ArticlePriceType article)
         {
@@ -421,11 +421,11 @@ namespace Draroza.LorveDor.Core.Validator
             }
             else if (article.Packaging is not null && article.Packaging.Length != 0)
             {
-                // The larger value modulo the smaller must be 0, and zeros are filtered out first
-                // so the modulo never divides by zero. For example, multiple 250 with packaging
+                // The larger value modulo the smaller must be 0, and packaging sizes of zero are
+                // filtered out first so the modulo never divides by zero. For example, multiple 250 with packaging
                 // 500 gives 500 % 250 = 0 and passes, while packaging 400 gives 400 % 250 = 150
                 // and is reported.
-                foreach (var p in article.Packaging.Where(p => p.SalesUnitsPerPackagingUnit != 0 && salesMultiple != 0 && Math.Max(salesMultiple, p.SalesUnitsPerPackagingUnit) % Math.Min(salesMultiple, p.SalesUnitsPerPackagingUnit) != 0).ToList())
+                foreach (var p in article.Packaging.Where(p => p.SalesUnitsPerPackagingUnit != 0 && Math.Max(salesMultiple, p.SalesUnitsPerPackagingUnit) % Math.Min(salesMultiple, p.SalesUnitsPerPackagingUnit) != 0).ToList())
                 {
                     errors.Add(new ValidationResult
                     {

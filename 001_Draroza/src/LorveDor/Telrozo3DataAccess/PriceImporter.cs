@@ -49,10 +49,14 @@ namespace Draroza.LorveDor.Telrozo3DataAccess
             // The lookup by supplier number runs only when no supplierId is given; a non-blank
             // supplierId is looked up by id instead. So an unmapped number fails only when no id is
             // given, and int.Parse throws when the id is not numeric.
-            var papperLeverantör = string.IsNullOrWhiteSpace(supplierId) ? GetPapperLeverantörId(articles) : null;
+            PapperLeverantör papperLeverantör;
             if (!string.IsNullOrWhiteSpace(supplierId))
             {
                 papperLeverantör = GetPapperLeverantörById(int.Parse(supplierId));
+            }
+            else
+            {
+                papperLeverantör = GetPapperLeverantörId(articles);
             }
 
             if (papperLeverantör == null)
