@@ -18,7 +18,6 @@ using System.Data.Entity.Core.Objects;
 using System.Data.Entity.Infrastructure;
 using System.Data.Entity.Validation;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -56,7 +55,7 @@ namespace Draroza.LorveDor.Telrozo3DataAccess
             }
             else
             {
-                papperLeverantör = GetPapperLeverantörId(articles);
+                papperLeverantör = GetPapperLeverantörBySupplierNumber(articles);
             }
 
             if (papperLeverantör == null)
@@ -74,14 +73,14 @@ namespace Draroza.LorveDor.Telrozo3DataAccess
             progress.Report(progressData);
             int created = 0;
             int updated = 0;
-            int totalAticleCount = 0;
+            int totalArticleCount = 0;
             int newNamesCreated = 0;
             int oldNamesTouched = 0;
             int totalNameCount = 0;
-            // These collect the article numbers of skipped rows by reason: AllReadyExists for rows
-            // with fewer prices than the first article, NoPricesExists for rows without prices,
-            // and LowValuesExists for rows with a weight below 1 or a zero width.
-            List<string> AllReadyExists = new List<string>();
+            // These collect the article numbers of skipped rows by reason: TooFewPricesExists for
+            // rows with fewer prices than the first article, NoPricesExists for rows without
+            // prices, and LowValuesExists for rows with a weight below 1 or a zero width.
+            List<string> TooFewPricesExists = new List<string>();
             List<string> NoPricesExists = new List<string>();
             List<string> LowValuesExists = new List<string>();
             List<Papper> list;
@@ -93,7 +92,7 @@ namespace Draroza.LorveDor.Telrozo3DataAccess
                 // number in the loop needs no queries. They are tracked, so the false bIsActive
                 // set here is saved for every paper that no processed article touches.
                 list = context.Papper.Where(p => p.PapperBenämning.rPapperLeverantörID == papperLeverantör.ID).ToList();
-                totalAticleCount = list.Count();
+                totalArticleCount = list.Count();
                 totalNameCount = context.PapperBenämning.Count();
                 list.ForEach(p => p.bIsActive = false);
 
@@ -120,7 +119,7 @@ namespace Draroza.LorveDor.Telrozo3DataAccess
 
                     if (article.Price.Length < countedColumns)
                     {
-                        AllReadyExists.Add(article.ArticleNumber);
+                        TooFewPricesExists.Add(article.ArticleNumber);
                         continue;
                     }
 
@@ -368,7 +367,7 @@ namespace Draroza.LorveDor.Telrozo3DataAccess
                     progressData.ArticleIndexProcessing++;
                 }
 
-                totalAticleCount -= (created + updated);
+                totalArticleCount -= (created + updated);
                 totalNameCount -= (newNamesCreated + oldNamesTouched);
 
                 try
@@ -504,8 +503,8 @@ namespace Draroza.LorveDor.Telrozo3DataAccess
 
             // The count, in its unit, with this format and weight, is converted to kilograms. The
             // price divided by that weight is the price per kilogram.
-            var amout = new PaperQuantity(priceFactor, unit, new Format(width, height), weight);
-            var inKg = (double)amout.In(PaperBaseUnit.Kg);
+            var amount = new PaperQuantity(priceFactor, unit, new Format(width, height), weight);
+            var inKg = amount.In(PaperBaseUnit.Kg);
 
             return Math.Round(price.Amount / (decimal)inKg, 4);
         }
@@ -521,10 +520,9 @@ namespace Draroza.LorveDor.Telrozo3DataAccess
         /// caller's object too. An unmapped number returns null. A mapped designation that is
         /// missing from the database, or present twice, makes Single throw.
         /// </summary>
-        private PapperLeverantör GetPapperLeverantörId(Draroza.LorveDor.Core.Model.ArticlesPrices articles)
+        private PapperLeverantör GetPapperLeverantörBySupplierNumber(Draroza.LorveDor.Core.Model.ArticlesPrices articles)
         {
             var papperLeverantörBeteckning = String.Empty;
-            var id = Regex.Match(articles.SupplierId, @"\d+").Value;
             articles.SupplierId = articles.SupplierId.Replace("-", String.Empty).Trim();
             if (articles.SupplierId == "5560762022") // Stora Enso
             {
