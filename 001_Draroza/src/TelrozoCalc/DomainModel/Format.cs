@@ -322,15 +322,15 @@ namespace Draroza.TelrozoCalc.DomainModel
             {
                 heightValue = -1;
             }
-            var format1 = string.Format("{1}X{0}", widthValue, heightValue);
-            if (Format.PaperFormats.ContainsValue(format1))
+            var landscape = string.Format("{1}X{0}", widthValue, heightValue);
+            if (Format.PaperFormats.ContainsValue(landscape))
             {
                 return new Format(widthValue, heightValue);
             }
           
             if (widthValue != -1 && heightValue != -1)
             {
-                return new Format(widthValue == -1 ? 0 : widthValue, heightValue == -1 ? 0 : heightValue);
+                return new Format(widthValue, heightValue);
             }
             return null;
         }

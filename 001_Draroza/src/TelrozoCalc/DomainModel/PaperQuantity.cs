@@ -31,7 +31,7 @@ namespace Draroza.TelrozoCalc.DomainModel
                     this.quantity = SheetToKg(quantity, format, weight);
                     break;
                 case PaperBaseUnit.SquareMeter:
-                    this.quantity = SqareMeterToKg(quantity, weight);
+                    this.quantity = SquareMeterToKg(quantity, weight);
                     break;
                 case PaperBaseUnit.Meter:
                     // For Meter the format width is kept and the length becomes the sheet height,
@@ -99,7 +99,7 @@ namespace Draroza.TelrozoCalc.DomainModel
             return WeightInKgPerSheet(format, weight)*quantity;
         }
 
-        private static double SqareMeterToKg(double squareMeter, int weight)
+        private static double SquareMeterToKg(double squareMeter, int weight)
         {
             return squareMeter*weight/1000;
         }
