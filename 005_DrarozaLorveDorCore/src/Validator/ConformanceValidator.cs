@@ -112,12 +112,12 @@ namespace Draroza.LorveDor.Core.Validator
                 }
                 else
                 {
-                    var countDistinct = articles.Select(a => a.Price!.Length);
+                    var columnCounts = articles.Select(a => a.Price!.Length);
                     // Groups the column counts and picks the largest group. GroupBy keeps
                     // first-seen order and OrderByDescending is stable, so on a tie the count seen
                     // first wins. For example, counts 3, 3, 4 give 3, and the article with 4
                     // columns is listed.
-                    var mostFrequent = countDistinct
+                    var mostFrequent = columnCounts
                         .GroupBy(q => q)
                         .OrderByDescending(gp => gp.Count())
                         .Take(1)
@@ -299,17 +299,17 @@ namespace Draroza.LorveDor.Core.Validator
         private static void Rule5213WeightPerUnit(List<ValidationResult> errors, ArticlesPrices articles)
         {
             // 5.2.13 1
-            var invalidArticles = articles.ArticlePrice
+            var articlesWithWeightPerUnit = articles.ArticlePrice
                 .Where(a => a.WeightPerUnitSpecified);
 
             // A single error covers the whole file: it is added once if any article with
             // WeightPerUnit is outside 0.001 to 100.
-            if (!invalidArticles.All(a => a.WeightPerUnit >= 0.001M && a.WeightPerUnit <= 100))
+            if (!articlesWithWeightPerUnit.All(a => a.WeightPerUnit >= 0.001M && a.WeightPerUnit <= 100))
             {
                 errors.Add(ValidationResult.CreateConformValidation("5.2.13: WeightPerUnit, if exists, must be a value between 0.001 and 100 (inclusive).", XmlSeverityType.Error));
             }
 
-            var invalid2 = new List<string>();
+            var implausibleArticleNumbers = new List<string>();
             // This second check is a plausibility test. It applies only to ARK articles with a
             // positive width, length and weight, and whose length and weight flags are set. All
             // other articles are skipped by the continue.
@@ -334,13 +334,13 @@ namespace Draroza.LorveDor.Core.Validator
                 // 0.056 by more than 0.001 adds the article number to the warning.
                 if (Math.Abs((a.Width * a.Length) / 1000 / 1000 * a.Weight / 1000 - a.WeightPerUnit) > 0.001M)
                 {
-                    invalid2.Add(a.ArticleNumber);
+                    implausibleArticleNumbers.Add(a.ArticleNumber);
                 }
             }
 
-            if (invalid2.Count > 0)
+            if (implausibleArticleNumbers.Count > 0)
             {
-                var articleNumbers = string.Join(", ", invalid2);
+                var articleNumbers = string.Join(", ", implausibleArticleNumbers);
                 var message = "5.2.13: WeightPerUnit should correspond (within 1 gram) to Width * Length * Weight converted to Kg." +
                               "Applies to: " + articleNumbers;
                 errors.Add(ValidationResult.CreateConformValidation(message, XmlSeverityType.Warning));
@@ -367,20 +367,20 @@ namespace Draroza.LorveDor.Core.Validator
                 return;
             }
 
-            var invalid2 = new List<string>();
+            var salesUnits = new List<string>();
             foreach (var a in articles)
             {
                 // Collects distinct sales units case-sensitively, so "Pkt" and "PKT" are kept as
                 // separate entries and each gets its own warning.
-                if (!invalid2.Contains(a.SalesUnit) && !string.IsNullOrWhiteSpace(a.SalesUnit))
+                if (!salesUnits.Contains(a.SalesUnit) && !string.IsNullOrWhiteSpace(a.SalesUnit))
                 {
-                    invalid2.Add(a.SalesUnit);
+                    salesUnits.Add(a.SalesUnit);
                 }
             }
 
             // ARK, KG and M2 are accepted in any case. Every other distinct unit gets a warning
             // that it will be read as ARK.
-            foreach (var invalidUnit in invalid2.Where(s => s.ToUpper() != "ARK" && s.ToUpper() != "KG" && s.ToUpper() != "M2").ToList())
+            foreach (var invalidUnit in salesUnits.Where(s => s.ToUpper() != "ARK" && s.ToUpper() != "KG" && s.ToUpper() != "M2").ToList())
             {
                 errors.Add(new ValidationResult
                 {
