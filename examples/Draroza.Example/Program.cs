@@ -1,5 +1,5 @@
 /*
- * Example host for the library jobs: validates or imports a price list, lists the paper suppliers
+ * Example host for the library: validates or imports a price list, lists the paper suppliers
  * and does paper maths through the same classes a host program calls. The database settings come
  * from TELROZO.INI, found by the settings lookup (the current folder, its parents, then this
  * program's folder, where the build copies the example's TELROZO.INI).
