@@ -73,13 +73,13 @@ namespace Draroza.SharedKernel
             var t = other.GetType();
             // Public instance properties of both objects are read and compared pairwise by array
             // position, with two nulls counting as equal.
-            var fields = t.GetProperties(BindingFlags.Public | BindingFlags.Instance);
-            var fields2 = GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance);
+            var otherProperties = t.GetProperties(BindingFlags.Public | BindingFlags.Instance);
+            var thisProperties = GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance);
 
-            for (int i = 0; i < fields.Length; i++)
+            for (int i = 0; i < otherProperties.Length; i++)
             {
-                var otherValue = fields[i].GetValue(other, null);
-                var thisValue = fields2[i].GetValue(this, null);
+                var otherValue = otherProperties[i].GetValue(other, null);
+                var thisValue = thisProperties[i].GetValue(this, null);
                 if (otherValue == null)
                 {
                     if (thisValue != null)
