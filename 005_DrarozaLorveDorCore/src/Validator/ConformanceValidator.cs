@@ -422,9 +422,9 @@ namespace Draroza.LorveDor.Core.Validator
             else if (article.Packaging is not null && article.Packaging.Length != 0)
             {
                 // The larger value modulo the smaller must be 0, and packaging sizes of zero are
-                // filtered out first so the modulo never divides by zero. For example, multiple 250 with packaging
-                // 500 gives 500 % 250 = 0 and passes, while packaging 400 gives 400 % 250 = 150
-                // and is reported.
+                // filtered out first so the modulo never divides by zero. For example, multiple
+                // 250 with packaging 500 gives 500 % 250 = 0 and passes, while packaging 400 gives
+                // 400 % 250 = 150 and is reported.
                 foreach (var p in article.Packaging.Where(p => p.SalesUnitsPerPackagingUnit != 0 && Math.Max(salesMultiple, p.SalesUnitsPerPackagingUnit) % Math.Min(salesMultiple, p.SalesUnitsPerPackagingUnit) != 0).ToList())
                 {
                     errors.Add(new ValidationResult
